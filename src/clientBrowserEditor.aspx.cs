@@ -13,7 +13,6 @@ using System.Web.Profile;
 
 using Utils;
 using DBExec;
-using DALDBEngineClassFactory;
 
 public partial class clientBrowserEditor : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
@@ -867,7 +866,7 @@ public partial class clientBrowserEditor : System.Web.UI.Page, System.Web.Sessio
     {
         BusinessLogicValidationException webEx = new BusinessLogicValidationException();
 
-        if (Convert.ToString(inputData["RequesterContactPerson"]) == "Renbelio")
+        if (Convert.ToString(inputData["ContactPerson"]) == "Renbelio")
         {
             webEx.Source = "ERROR";
             throw webEx;

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/modules/system/masterpages/infoMasterPage.master" AutoEventWireup="true" CodeFile="clientSearch.aspx.cs" Inherits="clientSearch" Title="Client Search" StyleSheetTheme="SystemSkin" %>
+<%@ Page Language="C#" MasterPageFile="~/modules/system/masterpages/infoMasterPage.master" AutoEventWireup="true" Src="clientSearch.aspx.cs" Inherits="clientSearch" Title="Client Search" StyleSheetTheme="SystemSkin" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 
 <asp:Content ID="contentPageTitle" ContentPlaceHolderID="MasterPagePageTitle" runat="server">

@@ -5,17 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using RENBELIO.WEBCONTROLS;
-using RENBELIO.CONFIGURATION;
 using Telerik.Web.UI;
-using RENBELIO.ERRLOGEXEC.BusinessLogic;
-using RENBELIO.ERRLOGEXEC.DataLogic;
-using RENBELIO.USERMGMT.BusinessLogic;
-using RENBELIO.USERMGMT.DataLogic;
-using RENBELIO.SYSMGMT.BusinessLogic;
-using RENBELIO.SYSMGMT.DataLogic;
-using RENBELIO.CLNTMGMT.BusinessLogic;
-using RENBELIO.CLNTMGMT.DataLogic;
 
 public partial class clientSearch : System.Web.UI.Page
 {
