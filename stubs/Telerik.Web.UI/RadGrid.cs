@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Specialized;
+using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -113,11 +114,8 @@ namespace Telerik.Web.UI
         // value), else the item's own values.
         public void ExtractValuesFromItem(IDictionary values, GridEditableItem item)
         {
-            foreach (GridColumn column in columns)
+            foreach (GridBoundColumn boundColumn in columns.OfType<GridBoundColumn>())
             {
-                GridBoundColumn boundColumn = column as GridBoundColumn;
-                if (boundColumn == null) continue;
-
                 values[boundColumn.DataField] = item.IsInEditMode && !boundColumn.ReadOnly
                     ? owner.Page.Request.Form[owner.EditorName(item, boundColumn)]
                     : item.Values[boundColumn.DataField];
@@ -222,11 +220,8 @@ namespace Telerik.Web.UI
             foreach (object dataItem in data)
             {
                 Hashtable values = new Hashtable();
-                foreach (GridColumn column in Columns)
+                foreach (GridBoundColumn boundColumn in Columns.OfType<GridBoundColumn>())
                 {
-                    GridBoundColumn boundColumn = column as GridBoundColumn;
-                    if (boundColumn == null) continue;
-
                     object value = DataBinder.GetPropertyValue(dataItem, boundColumn.DataField);
                     values[boundColumn.DataField] = value is DBNull ? null : value;
                 }
@@ -260,11 +255,7 @@ namespace Telerik.Web.UI
         {
             base.OnPreRender(e);
 
-            foreach (GridColumn column in Columns)
-            {
-                GridDropDownColumn dropDownColumn = column as GridDropDownColumn;
-                if (dropDownColumn != null) dropDownColumn.LoadListItems(this);
-            }
+            foreach (GridDropDownColumn dropDownColumn in Columns.OfType<GridDropDownColumn>()) dropDownColumn.LoadListItems(this);
 
             if (ViewState["InsertValues"] != null) renderedItems.Add(createItem(-1));
             for (int i = 0; i < rows.Count; i++) renderedItems.Add(createItem(i));
@@ -293,11 +284,7 @@ namespace Telerik.Web.UI
 
         protected override void Render(HtmlTextWriter writer)
         {
-            ArrayList visibleColumns = new ArrayList();
-            foreach (GridColumn column in Columns)
-            {
-                if (column.Visible) visibleColumns.Add(column);
-            }
+            System.Collections.Generic.List<GridColumn> visibleColumns = Columns.FindAll(column => column.Visible);
 
             writer.Write("<table id=\"{0}\" class=\"RadGrid\"><tr>", ClientID);
             foreach (GridColumn column in visibleColumns) writer.Write("<th>{0}</th>", HttpUtility.HtmlEncode(column.HeaderText));
