@@ -62,4 +62,4 @@ CREATE TABLE SystemUser (
 INSERT INTO CustomerType (ObjectID, ObjectName) VALUES (1, 'Residential'), (2, 'Commercial'), (3, 'Public Sector');
 
 -- Password: SHA-256 of the plain password.
-INSERT INTO SystemUser (ObjectID, ObjectName, Password, AccessRights) VALUES ('USR-ADMIN', 'admin', SHA2('admin123', 256), 'WEB_LOGIN');
+INSERT INTO SystemUser (ObjectID, ObjectName, Password, AccessRights) VALUES ('USR-ADMIN', 'admin', SHA2('admin123', 256), 'WEB_LOGIN,CLNT_UAR_RW');

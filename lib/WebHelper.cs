@@ -61,7 +61,7 @@ public static class WebHelper
 
     public static void CreateAndDisplayInsuffecientPriviladgesErrorAndGoHome(HttpContext context, string errorSource)
     {
-        CreateAndDisplayError(context, errorSource, "INV_PREVILADGES", "Insuffecient priviladges", "You have no rights for this operation", HomePageUrl, "Home Page", true);
+        CreateAndDisplayError(context, errorSource, "INV_PREVILADGES", "Insuffecient priviladges", "You have no rights for this operation", HomePageUrl, "Home Page", false);
     }
 
     #endregion

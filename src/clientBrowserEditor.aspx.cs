@@ -149,9 +149,9 @@ public partial class clientBrowserEditor : System.Web.UI.Page, System.Web.Sessio
         bool accessGranted = false;
 
 
-        if (userAccessPriviladges.IndexOf("WEB_LOGIN") >= 0)
+        if (userAccessPriviladges.IndexOf("WEB_LOGIN") < 0)
         {
-            accessGranted = true;
+            accessGranted = false;
         }
         else if (userAccessPriviladges.IndexOf(user_access_rights_Edit) >= 0)
         {
@@ -170,9 +170,9 @@ public partial class clientBrowserEditor : System.Web.UI.Page, System.Web.Sessio
         bool accessGranted = false;
 
 
-        if (userAccessPriviladges.IndexOf("WEB_LOGIN") >= 0)
+        if (userAccessPriviladges.IndexOf("WEB_LOGIN") < 0)
         {
-            accessGranted = true;
+            accessGranted = false;
         }
         else if (userAccessPriviladges.IndexOf(user_access_rights_Delete) >= 0)
         {
@@ -191,9 +191,9 @@ public partial class clientBrowserEditor : System.Web.UI.Page, System.Web.Sessio
         bool accessGranted = false;
 
 
-        if (userAccessPriviladges.IndexOf("WEB_LOGIN") >= 0)
+        if (userAccessPriviladges.IndexOf("WEB_LOGIN") < 0)
         {
-            accessGranted = true;
+            accessGranted = false;
         }
         else if (userAccessPriviladges.IndexOf(user_access_rights_AddNew) >= 0)
         {

@@ -114,6 +114,18 @@ public class ClientModuleTests
     [Fact]
     public async Task Job7_Delete()
     {
+        // Read rights alone may neither add, edit nor delete.
+        var reader = new Site();
+        await reader.LogIn("reader", "reader123");
+        await reader.Post((Site.Content + "btnAddClient", "Add Client"));
+        Assert.Contains("Insuffecient priviladges", reader.Html);
+        foreach (var command in new[] { "Edit:0", "Delete:0" })
+        {
+            await reader.SearchByName("Delete Target");
+            await reader.Command(command);
+            Assert.Contains("Insuffecient priviladges", reader.Html);
+        }
+
         var site = await loggedIn();
         await site.SearchByName("Delete Target");
         await site.Command("Delete:0");

@@ -1,5 +1,6 @@
 -- Test data, loaded after db/schema.sql by ./run.sh test.
 INSERT INTO SystemUser (ObjectID, ObjectName, Password, AccessRights) VALUES ('USR-VIEWER', 'viewer', SHA2('viewer123', 256), 'CLNT_UAR_R');
+INSERT INTO SystemUser (ObjectID, ObjectName, Password, AccessRights) VALUES ('USR-READER', 'reader', SHA2('reader123', 256), 'WEB_LOGIN,CLNT_UAR_R');
 
 INSERT INTO Customer (ObjectID, ObjectName, CustomerReferenceNumber, CustomerType, ContactPerson, PostalAddressLine01, PostalAddressForDisplay, PhoneNumber, ServiceContractActive) VALUES
 ('C-ALPHA', 'Alpha Plumbing', '1001', 2, 'Anna Archer', '1 Mill Lane', '1 Mill Lane', '0111 222', 'False'),
