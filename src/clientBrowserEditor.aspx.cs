@@ -412,7 +412,7 @@ public partial class clientBrowserEditor : System.Web.UI.Page, System.Web.Sessio
                 if (accessControll_CanIEdit(userAccessPriviladges))
                 {
                     recordMode_dgMain = RecordMode.InsertNewPage;
-                    dgEnquiryItem_LoadDefaultValues(e);
+                    dgMain_LoadDefaultValues(e);
                 }
                 else
                 {
@@ -799,9 +799,9 @@ public partial class clientBrowserEditor : System.Web.UI.Page, System.Web.Sessio
     }
 
 
-    protected void dgEnquiryItem_LoadDefaultValues(GridCommandEventArgs e)
+    protected void dgMain_LoadDefaultValues(GridCommandEventArgs e)
     {
-        String helperModuleName = "dgEnquiryItem_LoadDefaultValues";
+        String helperModuleName = "dgMain_LoadDefaultValues";
 
         ListDictionary newValues = null;
 
