@@ -249,12 +249,12 @@ public partial class clientBrowserEditor : System.Web.UI.Page, System.Web.Sessio
 
     private void lockUnlockInsertEditSaveButtonsOfGrid(RadGrid thisGrid, bool lockState)
     {
-        GridColumn lateralColumn = null;
+        GridColumn deleteColumn = null;
 
-        lateralColumn = thisGrid.Columns.FindByUniqueName("deleteCommand");
-        if (lateralColumn != null)
+        deleteColumn = thisGrid.Columns.FindByUniqueName("deleteCommand");
+        if (deleteColumn != null)
         {
-            lateralColumn.Visible = lockState;
+            deleteColumn.Visible = lockState;
         }
 
         if (lockState == true)
