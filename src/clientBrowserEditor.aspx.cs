@@ -688,8 +688,6 @@ public partial class clientBrowserEditor : System.Web.UI.Page, System.Web.Sessio
             //*********************************************
             // Create primary key
 
-            dbParam = DALDBEngineClassFactory.getIDbDataParameter();
-
             xKeyFieldValue = dbPrimaryKeyId;
 
             dbParam = DALDBEngineClassFactory.getIDbDataParameter();
@@ -768,8 +766,6 @@ public partial class clientBrowserEditor : System.Web.UI.Page, System.Web.Sessio
 
             //*********************************************
             // Create primary key
-
-            dbParam = DALDBEngineClassFactory.getIDbDataParameter();
 
             xKeyFieldValue = dbPrimaryKeyId;
 
