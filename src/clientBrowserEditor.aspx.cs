@@ -63,7 +63,6 @@ public partial class clientBrowserEditor : System.Web.UI.Page, System.Web.Sessio
         if (!IsPostBack)
         {
 
-            // to the grid alone.
             if (accessControll_CanChangeData())
             {
                 lockUnlockInsertEditSaveButtonsOfGrid(dgMain, true);
