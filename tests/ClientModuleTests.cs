@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
-// One test a job of DESIGN.md, through the site that ./run.sh test serves with tests/testdata.sql.
+// One test for each task of the client module, through the site that ./run.sh test serves with tests/testdata.sql.
 public class ClientModuleTests
 {
     static async Task<Site> loggedIn()
@@ -14,7 +14,7 @@ public class ClientModuleTests
     }
 
     [Fact]
-    public async Task Job1_LogIn_WrongPasswordIsRefused()
+    public async Task LogIn_WrongPasswordIsRefused()
     {
         var site = new Site();
         await site.LogIn("admin", "wrong");
@@ -27,7 +27,7 @@ public class ClientModuleTests
     }
 
     [Fact]
-    public async Task Job2_SessionGuard_EndsOnTheLoginPage()
+    public async Task SessionGuard_EndsOnTheLoginPage()
     {
         var site = new Site();
         await site.Get("clientSearch.aspx");
@@ -54,7 +54,7 @@ public class ClientModuleTests
     [InlineData("_txtContactPerson", "btnContactPerson", "Dean", "Delta Dairy")]
     [InlineData("_txtPhone", "btnTelephone", "222", "Alpha Plumbing")]
     [InlineData("_txtReferenceNo", "btnReferenceNo", "1001", "Alpha Plumbing")]
-    public async Task Job3_Search_ListsJustTheMatchingClients(string textBox, string button, string value, string client)
+    public async Task Search_ListsJustTheMatchingClients(string textBox, string button, string value, string client)
     {
         var site = await loggedIn();
         await site.Search(textBox, button, value);
@@ -64,7 +64,7 @@ public class ClientModuleTests
     }
 
     [Fact]
-    public async Task Job4_Browse_ShowsTypeNameAndSiteCount()
+    public async Task Browse_ShowsTypeNameAndSiteCount()
     {
         var site = await loggedIn();
         await site.Get("clientBrowserEditor.aspx");
@@ -75,7 +75,7 @@ public class ClientModuleTests
     }
 
     [Fact]
-    public async Task Job5_AddClient_FromHomePageAndFromTheGrid()
+    public async Task AddClient_FromHomePageAndFromTheGrid()
     {
         var site = await loggedIn();
         await site.Post((Site.Content + "btnAddClient", "Add Client"));
@@ -96,7 +96,7 @@ public class ClientModuleTests
     }
 
     [Fact]
-    public async Task Job6_EditUpdateAndCancel()
+    public async Task EditUpdateAndCancel()
     {
         var site = await loggedIn();
         await site.SearchByName("Edit Target");
@@ -112,7 +112,7 @@ public class ClientModuleTests
     }
 
     [Fact]
-    public async Task Job7_Delete()
+    public async Task Delete_AndReadOnlyUserIsRefused()
     {
         // Read rights alone may neither add, edit nor delete.
         var reader = new Site();
@@ -134,7 +134,7 @@ public class ClientModuleTests
     }
 
     [Fact]
-    public async Task Job8_BusinessRule_StoresNothingAndKeepsTheFormOpen()
+    public async Task BusinessRule_StoresNothingAndKeepsTheFormOpen()
     {
         // The name that dgMain_BusinessLogicValidation compares the contact person with.
         var refusedName = Regex.Match(File.ReadAllText("../../../../src/clientBrowserEditor.aspx.cs"), "inputData\\[\"ContactPerson\"\\]\\) == \"([^\"]+)\"").Groups[1].Value;
@@ -149,7 +149,7 @@ public class ClientModuleTests
     }
 
     [Fact]
-    public async Task Job9_FailedSave_ShowsTheErrorPage()
+    public async Task FailedSave_ShowsTheErrorPage()
     {
         var site = await loggedIn();
         await site.SearchByName("Gamma Garden");
